@@ -80,6 +80,15 @@ namespace ElriVel
         }
 
         /// <summary>
+        /// Hands the suggestions to the results handler, raised only when a subscriber exists.
+        /// </summary>
+        private void autocsvc_OnResponse(object sender, Response response)
+        {
+            if (AutoCompleteResultsEventHandler != null)
+                AutoCompleteResultsEventHandler(response.results);
+        }
+
+        /// <summary>
         /// Raised only when a subscriber exists; with no handler the error is dropped.
         /// </summary>
         private void SendError(string error)
