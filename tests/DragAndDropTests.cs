@@ -11,11 +11,9 @@ namespace Tests
     {
         // The XML as DragAndDropData.GetXmlDDInfo writes it: the widget with its settings and
         // layout left out, serialized as a TTable.
-        private static string WidgetXml(int dataModels)
+        private static string WidgetXml()
         {
-            TWidget widget = new TWidget { DataModels = new TDataModels { DataModel = new TDataModel[dataModels] } };
-            for (int i = 0; i < dataModels; i++)
-                widget.DataModels.DataModel[i] = new TDataModel();
+            TWidget widget = new TWidget { DataModels = new TDataModels { DataModel = new[] { new TDataModel(), new TDataModel(), new TDataModel() } } };
             using (StringWriter writer = new StringWriter())
             {
                 new XmlSerializer(typeof(TTable)).Serialize(writer, widget);
@@ -26,7 +24,7 @@ namespace Tests
         [Fact]
         public void TempFile_HoldsTheXml_AndGivesTheReportSize()
         {
-            string xml = WidgetXml(3);
+            string xml = WidgetXml();
             Size dimensions;
             DragAndDropViaTempFile tempFile = new DragAndDropViaTempFile(xml, out dimensions);
 
