@@ -31,6 +31,7 @@ namespace ElriVel
         {
             DateTime dateTime;
             double d;
+            int i;
 
             switch (_inputType)
             {
@@ -89,7 +90,31 @@ namespace ElriVel
                         InputValid();
                         return new ValidationResult(true, null);
                     }
-                // None, Integer and PositiveInteger have no branch and always fail.
+                case InputType.Integer:
+                case InputType.PositiveInteger:
+                    // As for the decimal kinds, an empty or null entry is valid and zero passes as positive.
+                    if (value == null || value.ToString() == string.Empty)
+                    {
+                        InputValid();
+                        return new ValidationResult(true, null);
+                    }
+
+                    if (!int.TryParse(value.ToString(), NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign, CultureInfo.CurrentCulture, out i))
+                    {
+                        InputError();
+                        return new ValidationResult(false, "Illegal input - not a valid integer");
+                    }
+                    else if (_inputType == InputType.PositiveInteger && i < 0)
+                    {
+                        InputError();
+                        return new ValidationResult(false, "Illegal input - not a positive integer");
+                    }
+                    else
+                    {
+                        InputValid();
+                        return new ValidationResult(true, null);
+                    }
+                // None has no branch and always fails.
                 default:
                     InputError();
                     return new ValidationResult(false, "Illegal input type");
