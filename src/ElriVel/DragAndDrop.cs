@@ -39,8 +39,8 @@ namespace ElriVel
             CreateTables(expressDataTable);
             // This constructor overload writes the XML to a temp file and reads the report size
             // back from that file.
-            DragAndDropViaTempFile smallerMore = new DragAndDropViaTempFile(GetXmlDDInfo(), out _dimensions);
-            _ipc = new DragAndDropIndicatesSize(smallerMore, _dimensions);
+            DragAndDropViaTempFile tempFile = new DragAndDropViaTempFile(GetXmlDDInfo(), out _dimensions);
+            _ipc = new DragAndDropIndicatesSize(tempFile, _dimensions);
         }
 
         private void CreateTables(TTable expressDataTable)
@@ -64,9 +64,9 @@ namespace ElriVel
         /// </summary>
         public void ResetXmlAdjustDimensions(System.Drawing.Point offset)
         {
-            DragAndDropViaTempFile smallerMore = new DragAndDropViaTempFile(GetXmlDDInfo());
+            DragAndDropViaTempFile tempFile = new DragAndDropViaTempFile(GetXmlDDInfo());
             Size theSize = new Size(_dimensions.Width + offset.X, _dimensions.Height + offset.Y);
-            _ipc = new DragAndDropIndicatesSize(smallerMore, theSize);
+            _ipc = new DragAndDropIndicatesSize(tempFile, theSize);
         }
 
         /// <summary>
@@ -76,8 +76,8 @@ namespace ElriVel
         public void UpdateDragAndDropDataModel(TDataModel[] dataModel)
         {
             _table.DataModels.DataModel = dataModel;
-            DragAndDropViaTempFile smallerMore = new DragAndDropViaTempFile(GetXmlDDInfo());
-            _ipc = new DragAndDropIndicatesSize(smallerMore, _dimensions);
+            DragAndDropViaTempFile tempFile = new DragAndDropViaTempFile(GetXmlDDInfo());
+            _ipc = new DragAndDropIndicatesSize(tempFile, _dimensions);
         }
 
         public override String GetXmlDDInfo()
