@@ -62,7 +62,7 @@ namespace ElriVel
             query.maxresults = 10;
             query.langOverride = BuildInfoResources.LanguageId;
             query.langOverrideSpecified = true;
-            request.Item = (object)query;
+            request.Item = query;
             request.ItemElementName = AutoSvcItemChoiceType.query;
             // Asynchronous request with a 10000 ms timeout; results and errors arrive through the
             // connector events, and the returned id can be passed to CancelQuery.
